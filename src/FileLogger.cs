@@ -1,0 +1,13 @@
+namespace Simplicity_Dashboard
+{
+    /// <summary>
+    /// Holds no state or behaviour.
+    /// </summary>
+    class FileLogger
+    {
+        public FileLogger()
+        {
+
+        }
+    }
+}
