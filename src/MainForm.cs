@@ -562,14 +562,14 @@ namespace Simplicity_Dashboard
                             break;
                         case RadioPackets.PacketType.PKT_FLASH:
                             RadioPackets.FlashInfoRequest flashInfoReq = new RadioPackets.FlashInfoRequest(pkt.data);
-                            if (flashInfoReq.xid == (byte)RadioPackets.FlashXids.INFO)
+                            if (flashInfoReq.xid == (byte)RadioPackets.FlashPktType.FLASH_INFO_RESP)
                             {
                                 RadioPackets.FlashInfo info = new RadioPackets.FlashInfo(pkt.data);
                                 fInfo.NumPages = info.numPages;
                                 fInfo.PageSize = info.pageSize;
                                 fInfo.LogBase = info.logBaseAddr;
                             }
-                            else if (flashInfoReq.xid == (byte)RadioPackets.FlashXids.PG)
+                            else if (flashInfoReq.xid == (byte)RadioPackets.FlashPktType.FLASH_PAGE_RESP)
                             {
                                 RadioPackets.FlashData flash_data_pkt = new RadioPackets.FlashData(pkt.data);
                                 UInt32 page_num = flash_data_pkt.pageNum;
@@ -602,13 +602,13 @@ namespace Simplicity_Dashboard
                                     Array.Copy(flash_data_pkt.pageData, 0, myFlashRead, dest_index, flash_data_pkt.pageData.Length);
                                 }
                             }
-                            else if (flashInfoReq.xid == (byte)RadioPackets.FlashXids.NAME)
+                            else if (flashInfoReq.xid == (byte)RadioPackets.FlashPktType.FLASH_MODEL_NAME)
                             {
                                 RadioPackets.FlashModelName flash_name = new RadioPackets.FlashModelName(pkt.data);
                                 modelName = new string(flash_name.modelName);
                                 UpdateModelName(modelName);
                             }
-                            else if (flashInfoReq.xid == (byte)RadioPackets.FlashXids.ERASE)
+                            else if (flashInfoReq.xid == (byte)RadioPackets.FlashPktType.FLASH_LOG_ERASE_ACK)
                             {
                                 RadioPackets.FlashEraseAck erase_ack = new RadioPackets.FlashEraseAck(pkt.data);
                             }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using EmbedCSharpLogger;
 using Microsoft.Win32;
 using ZedGraph;
 using Simplicity_Dashboard.ServoControl;
