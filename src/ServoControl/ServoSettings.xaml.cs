@@ -21,6 +21,8 @@ namespace Simplicity_Dashboard.ServoControl
             s.SetDefaults();
             s.PropertyChanged += new PropertyChangedEventHandler(s_PropertyChanged);
             InitializeComponent();
+            // Time7 has no binding, as it is split over two boxes, so its default is pushed here.
+            s_PropertyChanged(s, new PropertyChangedEventArgs("Time7"));
             // The deployment timer fields and their labels show only for a servo with DtEnabled;
             // Hidden still reserves their layout space.
             if (s.DtEnabled)
