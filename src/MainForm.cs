@@ -759,10 +759,9 @@ namespace Simplicity_Dashboard
                         {
                             altFile = new AltFile();
                         }
-                        // myFlash now refers to the same array as myFlashRead, not a copy. The
-                        // next download clears and refills myFlashRead, which also changes the
-                        // saved image until Get Data is accepted again.
-                        myFlash = myFlashRead;
+                        // myFlash keeps a copy, so the next download, which clears and refills
+                        // myFlashRead, leaves the saved image as it is.
+                        myFlash = (byte[])myFlashRead.Clone();
                         // The persisted settings are the first PersistData.Size() bytes of flash.
                         Array.Copy(myFlash, 0, persist0, 0, persistSize);
                         myPersist.Deserialize(persist0);
@@ -1002,11 +1001,10 @@ namespace Simplicity_Dashboard
                         break;
                     }
 
-                    // Each sample stores pressure and temperature as signed 8-bit offsets from the
-                    // flight's starting values, so each sample differs from the start by -128 to
-                    // 127 raw counts.
-                    int timerPressure = (Int32)flight_in.fInfo.startingPressure + ((SByte)data_point.pressureOffset);
-                    int timerTemp = (Int32)flight_in.fInfo.startingTemp + ((SByte)data_point.temperatureOffset);
+                    // Each sample stores pressure and temperature as signed 18-bit offsets from the
+                    // flight's starting values, as AltFile.DataSample decodes them.
+                    int timerPressure = (Int32)flight_in.fInfo.startingPressure + data_point.pressureOffset;
+                    int timerTemp = (Int32)flight_in.fInfo.startingTemp + data_point.temperatureOffset;
 
                     myAltimeter.updateRawValues((UInt32)timerPressure, (UInt32)timerTemp);
                     double closeAlt = myAltimeter.getCorrectedAltitude();
@@ -1106,8 +1104,8 @@ namespace Simplicity_Dashboard
                                 break;
                             }
 
-                            int timerPressure = (Int32)flight_in.fInfo.startingPressure + ((SByte)data_point.pressureOffset);
-                            int timerTemp = (Int32)flight_in.fInfo.startingTemp + ((SByte)data_point.temperatureOffset);
+                            int timerPressure = (Int32)flight_in.fInfo.startingPressure + data_point.pressureOffset;
+                            int timerTemp = (Int32)flight_in.fInfo.startingTemp + data_point.temperatureOffset;
                             myAltimeter.updateRawValues((UInt32)timerPressure, (UInt32)timerTemp);
                             altOffset = myAltimeter.getCorrectedAltitude();
                             temp = myAltimeter.getTemperature();
@@ -1417,7 +1415,7 @@ namespace Simplicity_Dashboard
             // Waits once for up to the packet wait time, so a reply that set the event earlier is
             // consumed here and not taken as the reply to this request.
             radioPacketReceived.WaitOne(pkt_wait_time); // Eats any old unprocessed packets
-            while (!packet_found && !correct_response)
+            while (!correct_response)
             {
                 // The type is set to a value no reply is expected to carry, so a matching type
                 // after the wait can only come from a packet received after this point.
@@ -1454,8 +1452,8 @@ namespace Simplicity_Dashboard
                 }
                 if (packet_found)
                 {
-                    // The loop condition stops as soon as any packet arrives, so this type check
-                    // decides nothing; the loop runs once more only when no packet arrived at all.
+                    // Only a flash-type reply ends the loop; any other packet leads to another
+                    // request.
                     correct_response = lastPacketReceived == RadioPackets.PacketType.PKT_FLASH;
                 }
             }
