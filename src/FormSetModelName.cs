@@ -21,7 +21,7 @@ namespace Simplicity_Dashboard
 
         /// <summary>
         /// Setting it shows the name in the box when the dialog opens; getting it returns the
-        /// name last accepted with OK.
+        /// name last set or accepted with OK.
         /// </summary>
         public string ModelName
         {
