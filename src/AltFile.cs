@@ -52,6 +52,7 @@ namespace Simplicity_Dashboard
         {
             fTab = new FileTable();
             numFlights = 0;
+            allFlights.Clear();
 
             /* Get File Table */
             byte[] fTab_array = new byte[FileTable.Size()];
@@ -164,7 +165,7 @@ namespace Simplicity_Dashboard
                     parseCount++;
 
                     // check if the last 4 bytes are the header sequence.
-                    if (   (parseCount > 4)
+                    if (   (parseCount >= 4)
                         && (parseArr[parseCount - 1] == header[3])
                         && (parseArr[parseCount - 2] == header[2])
                         && (parseArr[parseCount - 3] == header[1])
@@ -175,8 +176,9 @@ namespace Simplicity_Dashboard
                         parseArr[1] = parseArr[parseCount - 3];
                         parseArr[2] = parseArr[parseCount - 2];
                         parseArr[3] = parseArr[parseCount - 1];
-                        // change to header parsing state
-                        parseState = ParseState.LOOKING_FOR_HEADER1;
+                        // go on with the flight info that follows the header
+                        parseCount = 4;
+                        parseState = ParseState.PARSING_FILE_INFO;
                         // get to the next flight
                         flightNum++;
                     }

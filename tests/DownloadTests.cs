@@ -95,6 +95,25 @@ namespace SimplicityDashboard.Tests
         }
 
         [Fact]
+        public void HeaderBeforeTheStatedSampleCountStartsTheNextFlight()
+        {
+            // Flight 7 holds two of the four samples its size states; flight 8 one of three and
+            // two bytes of the next. The AltFile held another image before.
+            byte[] image = TestData.Blank(9);
+            byte[] flights = TestData.Flight(7, TestData.Sample(1, -1, 0), TestData.Sample(2, -2, 0), TestData.Sample(3, -3, 0), TestData.Sample(4, -4, 0)).Take(16 + 2 * 6)
+                .Concat(TestData.Flight(8, TestData.Sample(5, -5, 0), TestData.Sample(6, -6, 0), TestData.Sample(7, -7, 0)).Take(16 + 6 + 2))
+                .Concat(TestData.Flight(9, TestData.Sample(8, -8, 0))).ToArray();
+            Array.Copy(flights, 0, image, TestData.DataBase, flights.Length);
+            AltFile altFile = new AltFile();
+            altFile.Populate(TestData.NewImage());
+
+            altFile.Populate(image);
+
+            Assert.Equal(new byte[] { 7, 8, 9 }, altFile.allFlights.Select(f => f.fInfo.flightNum));
+            Assert.Equal(new[] { 1, 2, 5, 8 }, altFile.allFlights.SelectMany(f => f.dataSamples).Select(s => s.flightTime));
+        }
+
+        [Fact]
         public void FlightPastTheEndIsJoinedWithItsRestFromTheDataArea()
         {
             byte[] image = TestData.Blank(9);
