@@ -360,7 +360,7 @@ namespace Simplicity_Dashboard
 
             public FlashData(uint dest_code) : base(dest_code, (byte)PacketType.PKT_FLASH)
             { 
-                length = 45;
+                length = 44;
                 sync = SYNC_VAL;
                 pktId = (byte)PacketType.PKT_FLASH;
                 xid = (byte)FlashPktType.FLASH_PAGE_RESP;
@@ -370,7 +370,7 @@ namespace Simplicity_Dashboard
             public FlashData(uint dest_code, uint page_num, uint offset_in_page, byte[] page_data) : base(dest_code, (byte)PacketType.PKT_FLASH)
             {
                 pageData = page_data;
-                length = (byte) (13 + pageData.Length);
+                length = (byte) (12 + pageData.Length);
                 sync = SYNC_VAL;
                 pktId = (byte)PacketType.PKT_FLASH;
                 xid = (byte)FlashPktType.FLASH_PAGE_PGM;

@@ -60,6 +60,25 @@ namespace SimplicityDashboard.Tests
         }
 
         [Fact]
+        public void SettingsChunkFramesWithItsPageAndEndsWithItsCrc()
+        {
+            byte[] chunk = new byte[32];
+            Array.Copy(TestData.NewSettings().Serialize(), 32, chunk, 0, 32);
+            RadioPackets.FlashData sent = new RadioPackets.FlashData(TestData.DongleCode, 1, 0, chunk);
+            SerialPacketBase frame = null;
+            SerialFramer framer = new SerialFramer();
+            framer.OnPacketFramed += (sender, e) => frame = e.Packet;
+
+            framer.Process(framer.WrapRfPacket(sent));
+            RadioPackets.FlashData read = new RadioPackets.FlashData(frame.data);
+
+            Assert.Equal(45, frame.data.Length);
+            Assert.Equal(1, read.pageNum);
+            Assert.Equal(chunk, read.pageData);
+            Assert.Equal(new CrcDow().Compute(frame.data.Skip(2).Take(42).ToArray(), 42), read.dowCrc);
+        }
+
+        [Fact]
         public void ShortSettingsFileThrows()
         {
             Assert.ThrowsAny<ArgumentException>(() => new PersistData().Deserialize(new byte[PersistData.Size() - 1]));
