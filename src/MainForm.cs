@@ -329,6 +329,11 @@ namespace Simplicity_Dashboard
                     radioPacketReceived.Set();
                     return;
                 }
+                // Read Settings runs on the same worker; Get Data starts only once it is done.
+                if (backgroundWorkerMem.IsBusy)
+                {
+                    return;
+                }
                 // Holding Ctrl when Get Data is clicked downloads every page, instead of stopping
                 // at the first blank page after page 10.
                 downloadEntireFlash = ((Control.ModifierKeys & Keys.Control) == Keys.Control);
@@ -840,7 +845,10 @@ namespace Simplicity_Dashboard
                 {
                     return;
                 }
-                this.backgroundWorkerMisc.RunWorkerAsync(MiscWorkType.ERASE_EEP);
+                if (!this.backgroundWorkerMisc.IsBusy)
+                {
+                    this.backgroundWorkerMisc.RunWorkerAsync(MiscWorkType.ERASE_EEP);
+                }
             }
             else
             {
@@ -1332,7 +1340,10 @@ namespace Simplicity_Dashboard
             {
                 if (serialPort.IsOpen)
                 {
-                    this.backgroundWorkerMisc.RunWorkerAsync(MiscWorkType.SET_NAME);
+                    if (!this.backgroundWorkerMisc.IsBusy)
+                    {
+                        this.backgroundWorkerMisc.RunWorkerAsync(MiscWorkType.SET_NAME);
+                    }
                 }
                 else
                 {
@@ -1463,7 +1474,10 @@ namespace Simplicity_Dashboard
         {
             if (serialPort.IsOpen)
             {
-                this.backgroundWorkerMisc.RunWorkerAsync(MiscWorkType.GET_NAME);
+                if (!this.backgroundWorkerMisc.IsBusy)
+                {
+                    this.backgroundWorkerMisc.RunWorkerAsync(MiscWorkType.GET_NAME);
+                }
             }
             else
             {
