@@ -290,7 +290,7 @@ namespace Simplicity_Dashboard
                 // Any write failure closes the port and updates the status bar. Callers see false
                 // and skip logging.
                 serialPort.Close();
-                updateSerialPortInfo();
+                this.BeginInvoke(new EventHandler(delegate { updateSerialPortInfo(); }));
                 MessageBox.Show("Serial Port Error. Please choose another port.", "Serial Port Error");
             }
             return success;
@@ -553,6 +553,8 @@ namespace Simplicity_Dashboard
         private void HandleSerialPacket(SerialPacketBase pkt)
         {
             SerialFramer.SerialPacketIds serialPacketId = (SerialFramer.SerialPacketIds)pkt.id;
+            // This runs on the serial port's thread, so the status bar is updated through
+            // BeginInvoke.
             switch (serialPacketId)
             {
                 case SerialFramer.SerialPacketIds.RECEIVE:
@@ -611,7 +613,7 @@ namespace Simplicity_Dashboard
                             {
                                 RadioPackets.FlashModelName flash_name = new RadioPackets.FlashModelName(pkt.data);
                                 modelName = new string(flash_name.modelName);
-                                UpdateModelName(modelName);
+                                this.BeginInvoke(new EventHandler(delegate { UpdateModelName(modelName); }));
                             }
                             else if (flashInfoReq.xid == (byte)RadioPackets.FlashPktType.FLASH_LOG_ERASE_ACK)
                             {
@@ -633,7 +635,7 @@ namespace Simplicity_Dashboard
                     Log("SER RX: Dongle Code 0x" + code_pkt.code.ToString("X8") + "\r\n");
                     dongleCode = code_pkt.code;
                     dongleDetected = true;
-                    UpdateDongleText();
+                    this.BeginInvoke(new EventHandler(delegate { UpdateDongleText(); }));
                     break;
                 case SerialFramer.SerialPacketIds.BATTERY_VOLT:
                     VoltagePacket voltage_pkt = new VoltagePacket(pkt.data);
@@ -642,7 +644,7 @@ namespace Simplicity_Dashboard
                     dongleVoltage = (float)voltage_pkt.voltage/1000.0;
                     SwVerMajor = voltage_pkt.SwVerMaj;
                     SwVerMinor = voltage_pkt.SwVerMin;
-                    UpdateDongleText();
+                    this.BeginInvoke(new EventHandler(delegate { UpdateDongleText(); }));
                     break;
                 default:
                     break;
