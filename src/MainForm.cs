@@ -1818,7 +1818,7 @@ namespace Simplicity_Dashboard
                 try
                 {
                     // The whole file is read as one settings image; a file that fails to parse is
-                    // ignored and the current settings stay.
+                    // reported and the current settings stay.
                     byte[] settingsBytes = new byte[fs.Length];
                     fs.Read(settingsBytes, 0, settingsBytes.Length);
                     TimerPersist.PersistData loadedPersist = new TimerPersist.PersistData();
@@ -1828,6 +1828,7 @@ namespace Simplicity_Dashboard
                 }
                 catch (Exception)
                 {
+                    MessageBox.Show("Invalid Settings File", "Invalid Settings File");
                 }
                 fs.Close();
             }
@@ -1855,6 +1856,7 @@ namespace Simplicity_Dashboard
                 }
                 catch (Exception)
                 {
+                    MessageBox.Show("The settings file could not be saved.", "Error Saving Settings");
                 }
                 fs.Close();
             }
