@@ -1532,6 +1532,8 @@ namespace Simplicity_Dashboard
                 // Reads up to 8192 bytes into the existing image. A shorter file leaves the rest
                 // of the previous image in place.
                 binReader.Read(myFlash, 0, flashSize);
+                binReader.Close();
+                fs.Close();
                 if (altFile != null)
                 {
                     altFile.allFlights.Clear();
@@ -1556,8 +1558,6 @@ namespace Simplicity_Dashboard
                 flowPanelData.Visible = false;
                 UpdatePlots();
                 EnableUiButtons();
-                binReader.Close();
-                fs.Close();
             }
         }
 
