@@ -1735,7 +1735,7 @@ namespace Simplicity_Dashboard
                 if (page_found == false || last_page_rx != progCnt)
                 {
                     progCnt--;
-                    if (progCnt > fInfo.NumPages || progCnt < 0)
+                    if (progCnt > persist0.Length / 32 || progCnt < 0)
                     {
                         progCnt = -1;
                     }
