@@ -10,40 +10,41 @@ namespace Simplicity_Dashboard
     class ByteUtils
     {
         /// <summary>
-        /// BitConverter follows host byte order. On little-endian machines Upper actually returns
-        /// the low byte and Lower the high one.
+        /// BitConverter follows host byte order, so these names hold on little-endian machines:
+        /// Lower and Upper return a word's low and high bytes, and Llsb, Lmsb, Ulsb and Umsb a
+        /// double word's bytes from the least significant up.
         /// </summary>
-        public static byte Upper(ushort word)
-        {
-            byte[] b = BitConverter.GetBytes(word);
-            return (b[0]);
-        }
-
         public static byte Lower(ushort word)
         {
             byte[] b = BitConverter.GetBytes(word);
-            return (b[1]);
-        }
-
-        public static byte Umsb(uint word)
-        {
-            byte[] b = BitConverter.GetBytes(word);
             return (b[0]);
         }
 
-        public static byte Ulsb(uint word)
+        public static byte Upper(ushort word)
         {
             byte[] b = BitConverter.GetBytes(word);
             return (b[1]);
+        }
+
+        public static byte Llsb(uint word)
+        {
+            byte[] b = BitConverter.GetBytes(word);
+            return (b[0]);
         }
 
         public static byte Lmsb(uint word)
         {
             byte[] b = BitConverter.GetBytes(word);
+            return (b[1]);
+        }
+
+        public static byte Ulsb(uint word)
+        {
+            byte[] b = BitConverter.GetBytes(word);
             return (b[2]);
         }
 
-        public static byte Llsb(uint word)
+        public static byte Umsb(uint word)
         {
             byte[] b = BitConverter.GetBytes(word);
             return (b[3]);

@@ -159,8 +159,8 @@ namespace Simplicity_Dashboard
 
                 for (int i = 0; i < 8; i++)
                 {
-                    pkt[7 + 2 * i] = ByteUtils.Upper(calTable[i]);
-                    pkt[8 + 2 * i] = ByteUtils.Lower(calTable[i]);
+                    pkt[7 + 2 * i] = ByteUtils.Lower(calTable[i]);
+                    pkt[8 + 2 * i] = ByteUtils.Upper(calTable[i]);
                 }
 
                 CrcDow crc = new CrcDow();
@@ -265,10 +265,10 @@ namespace Simplicity_Dashboard
                 this.SerializeBase(ref pkt);
 
                 pkt[7] = xid;
-                pkt[8] = ByteUtils.Upper(pageNum);
-                pkt[9] = ByteUtils.Lower(pageNum);
-                pkt[10] = ByteUtils.Upper(pageOffset);
-                pkt[11] = ByteUtils.Lower(pageOffset);
+                pkt[8] = ByteUtils.Lower(pageNum);
+                pkt[9] = ByteUtils.Upper(pageNum);
+                pkt[10] = ByteUtils.Lower(pageOffset);
+                pkt[11] = ByteUtils.Upper(pageOffset);
 
                 CrcDow crc = new CrcDow();
                 byte[] dataToCrc = new byte[length - 2];
@@ -318,14 +318,14 @@ namespace Simplicity_Dashboard
                 this.SerializeBase(ref pkt);
 
                 pkt[7] = xid;
-                pkt[8] = ByteUtils.Upper(pageSize);
-                pkt[9] = ByteUtils.Lower(pageSize);
-                pkt[10] = ByteUtils.Upper(numPages);
-                pkt[11] = ByteUtils.Lower(numPages);
-                pkt[12] = ByteUtils.Umsb(logBaseAddr);
-                pkt[13] = ByteUtils.Ulsb(logBaseAddr);
-                pkt[14] = ByteUtils.Lmsb(logBaseAddr);
-                pkt[15] = ByteUtils.Llsb(logBaseAddr);
+                pkt[8] = ByteUtils.Lower(pageSize);
+                pkt[9] = ByteUtils.Upper(pageSize);
+                pkt[10] = ByteUtils.Lower(numPages);
+                pkt[11] = ByteUtils.Upper(numPages);
+                pkt[12] = ByteUtils.Llsb(logBaseAddr);
+                pkt[13] = ByteUtils.Lmsb(logBaseAddr);
+                pkt[14] = ByteUtils.Ulsb(logBaseAddr);
+                pkt[15] = ByteUtils.Umsb(logBaseAddr);
 
                 CrcDow crc = new CrcDow();
                 byte[] dataToCrc = new byte[length - 2];
@@ -454,10 +454,10 @@ namespace Simplicity_Dashboard
                 this.SerializeBase(ref pkt);
 
                 pkt[7] = this.xid;
-                pkt[8] = ByteUtils.Umsb(unixTime);
-                pkt[9] = ByteUtils.Ulsb(unixTime);
-                pkt[10] = ByteUtils.Lmsb(unixTime);
-                pkt[11] = ByteUtils.Llsb(unixTime);
+                pkt[8] = ByteUtils.Llsb(unixTime);
+                pkt[9] = ByteUtils.Lmsb(unixTime);
+                pkt[10] = ByteUtils.Ulsb(unixTime);
+                pkt[11] = ByteUtils.Umsb(unixTime);
 
                 CrcDow crc = new CrcDow();
                 byte[] dataToCrc = new byte[length - 2];

@@ -243,10 +243,10 @@ namespace Simplicity_Dashboard
 
             pkt[4] = cmd;
 
-            pkt[5] = ByteUtils.Llsb(this.code);
-            pkt[6] = ByteUtils.Lmsb(this.code);
-            pkt[7] = ByteUtils.Ulsb(this.code);
-            pkt[8] = ByteUtils.Umsb(this.code);
+            pkt[5] = ByteUtils.Umsb(this.code);
+            pkt[6] = ByteUtils.Ulsb(this.code);
+            pkt[7] = ByteUtils.Lmsb(this.code);
+            pkt[8] = ByteUtils.Llsb(this.code);
 
 
             CrcCcitt crc = new CrcCcitt();
@@ -281,8 +281,8 @@ namespace Simplicity_Dashboard
 
             this.SerializeBase(ref pkt);
 
-            pkt[4] = ByteUtils.Lower(this.voltage);
-            pkt[5] = ByteUtils.Upper(this.voltage);
+            pkt[4] = ByteUtils.Upper(this.voltage);
+            pkt[5] = ByteUtils.Lower(this.voltage);
             pkt[6] = 0;
             pkt[7] = 0;
 
