@@ -12,7 +12,7 @@ namespace Simplicity_Dashboard
         /// <summary>
         /// Default Time7 in seconds, shown as 3 min 1 s in the settings view.
         /// </summary>
-        private const double DEFAULT_DT_TIME = (double)181;
+        private const double DEFAULT_DT_TIME = 181;
 
         #endregion
         /// <summary>
@@ -76,52 +76,52 @@ namespace Simplicity_Dashboard
             {
                 // These defaults are for the Drag Chute and Brake Deploy
                 // system.
-                Pos1 = (double)22;
-                Pos2 = (double)37;
-                Pos3 = (double)52;
-                Pos4 = (double)67;
-                Pos5 = (double)0;
-                Pos6 = (double)0;
-                Pos7 = (double)82;
-                Pos8 = (double)22;
-                Pos9 = (double)7;
-                Pos10 = (double)7;
-                Pos11 = (double)82;
-                Time1 = (double)0.2;
-                Time2 = (double)4.5;
-                Time3 = (double)34;
-                Time4 = (double)35;
-                Time5 = (double)0;
-                Time6 = (double)0;
+                Pos1 = 22;
+                Pos2 = 37;
+                Pos3 = 52;
+                Pos4 = 67;
+                Pos5 = 0;
+                Pos6 = 0;
+                Pos7 = 82;
+                Pos8 = 22;
+                Pos9 = 7;
+                Pos10 = 7;
+                Pos11 = 82;
+                Time1 = 0.2;
+                Time2 = 4.5;
+                Time3 = 34;
+                Time4 = 35;
+                Time5 = 0;
+                Time6 = 0;
                 Time7 = DEFAULT_DT_TIME;
             }
             else
             {
                 // These defaults are for the control surfaces
-                Pos1 = (double)0;
-                Time1 = (double)0;
+                Pos1 = 0;
+                Time1 = 0;
 
-                Pos2 = (double)0;
-                Time2 = (double)0;
+                Pos2 = 0;
+                Time2 = 0;
 
-                Pos3 = (double)0;
-                Time3 = (double)0;
+                Pos3 = 0;
+                Time3 = 0;
 
-                Pos4 = (double)0;
-                Time4 = (double)0;
+                Pos4 = 0;
+                Time4 = 0;
 
-                Pos5 = (double)0;
-                Time5 = (double)0;
+                Pos5 = 0;
+                Time5 = 0;
 
-                Pos6 = (double)0;
-                Time6 = (double)0;
+                Pos6 = 0;
+                Time6 = 0;
 
-                Pos7 = (double)90;
+                Pos7 = 90;
                 Time7 = DEFAULT_DT_TIME;
 
                 // The non-timer branch leaves Pos10 and Pos11 unchanged.
-                Pos8 = (double)0.1;
-                Pos9 = (double)0.1;
+                Pos8 = 0.1;
+                Pos9 = 0.1;
             }
         }
 
