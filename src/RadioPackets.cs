@@ -63,7 +63,7 @@ namespace Simplicity_Dashboard
             {
                 length = 7;
                 sync = SYNC_VAL;
-                pktId = (byte) id;
+                pktId = id;
                 code = BitConverter.GetBytes(dest_code);
             }
 
@@ -133,7 +133,7 @@ namespace Simplicity_Dashboard
 
             public CalResponse(uint dest_code, ushort[] cal_table) : base(dest_code, (byte)PacketType.PKT_ALT_CAL_RESP)
             {
-                length = 7 + ((byte) 2 * 8);
+                length = 7 + 2 * 8;
                 sync = SYNC_VAL;
                 pktId = (byte) PacketType.PKT_ALT_CAL_RESP;
                 code = BitConverter.GetBytes(dest_code);
@@ -152,7 +152,7 @@ namespace Simplicity_Dashboard
 
             public override byte[] Serialize()
             {
-                length = 7 + ((byte)2 * 8);
+                length = 7 + 2 * 8;
                 byte[] pkt = new byte[length + 1];
 
                 this.SerializeBase(ref pkt);
@@ -405,7 +405,7 @@ namespace Simplicity_Dashboard
 
                 byte crcOut = crc.Compute(dataToCrc, (byte)dataToCrc.Length);
 
-                pkt[(int)this.length] = crcOut;
+                pkt[this.length] = crcOut;
 
                 return pkt;
             }

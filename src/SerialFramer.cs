@@ -83,7 +83,7 @@ namespace Simplicity_Dashboard
 
         public UInt16 Compute(byte b)
         {
-            this.crc = this.CCITT(this.crc, (UInt16) b);
+            this.crc = this.CCITT(this.crc, b);
             return this.crc;
         }
 
@@ -194,7 +194,7 @@ namespace Simplicity_Dashboard
         public UInt32 code;
 
 
-        public CodePacket(byte[] d) : base(0x1F, 11, d)
+        public CodePacket(byte[] d) : base((byte)SerialFramer.SerialPacketIds.DONGLE_CODE, 11, d)
         {
             this.command = d[0];
             if(d.Length > 1) code = ByteUtils.MakeU32(d, 1);
@@ -267,7 +267,7 @@ namespace Simplicity_Dashboard
         public byte SwVerMaj;
         public byte SwVerMin;
 
-        public VoltagePacket(byte[] d) : base(0x40, 10, d)
+        public VoltagePacket(byte[] d) : base((byte)SerialFramer.SerialPacketIds.BATTERY_VOLT, 10, d)
         {
             this.voltage = ByteUtils.MakeU16(d, 0);
             this.SwVerMaj = d[2];
@@ -479,8 +479,8 @@ namespace Simplicity_Dashboard
         public byte[] WrapRfPacket(RadioPackets.RadioPacketBase radio_pkt)
         {
             byte[] pkt = new byte[radio_pkt.length + 1 + 6];
-            pkt[0] = 0x2A;
-            pkt[1] = 0x2A;
+            pkt[0] = HEADER1;
+            pkt[1] = HEADER2;
             pkt[2] = (byte)pkt.Length;
             pkt[3] = (byte)SerialPacketIds.SEND;
 
