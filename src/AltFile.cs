@@ -315,7 +315,7 @@ namespace Simplicity_Dashboard
             public double Voltage()
             {
                 // The stored byte counts in 20 mV steps, so 185 gives 3.70 V.
-                return ((float)startingVolts * 2.0 / 100.0);
+                return (startingVolts * 2.0 / 100.0);
             }
 
             public int NumSamples()

@@ -162,7 +162,7 @@ namespace Simplicity_Dashboard
             // negative value.
             rval += (short)(bytes[1] << 8);
             rval += (short)bytes[0];
-            return (short)rval;
+            return rval;
         }
 
         public static short Make16(byte[] bytes, int startIndex)

@@ -128,18 +128,18 @@ namespace Simplicity_Dashboard
             // Converts the outside air temperature from degrees C to kelvin.
             double tempK = temp_c + DEGREES_KELVIN_ZERO_C;
             double Hmsl = pres_alt_m / 1000.0;
-            // Despite its name, Tmsl holds the pressure ratio at the pressure altitude, given in
-            // km with the lapse rate in K per km.
-            double Tmsl = Math.Pow(1.0 + STDATM_TROPOSPHERE_LAPSE_RATE_SI * Hmsl / MSL_STDATM_TEMP, 5.2558761132785171);
-            double nActualAirPressure = Tmsl * MSL_STDATM_PRESSURE;
+            // The pressure ratio at the pressure altitude, given in km with the lapse rate in K
+            // per km.
+            double pressRatio = Math.Pow(1.0 + STDATM_TROPOSPHERE_LAPSE_RATE_SI * Hmsl / MSL_STDATM_TEMP, 5.2558761132785171);
+            double nActualAirPressure = pressRatio * MSL_STDATM_PRESSURE;
             // Ideal gas law, rho = p / (R T).
             double nAirDensity = nActualAirPressure / (GAS_CONST_SI * tempK);
             double nNormalizedAirDensity = nAirDensity / MSL_STDATM_RHO_SI; // density ratio
-            double Cubical = 0.2349692456695243;
+            double invDensityExponent = 0.2349692456695243;
             // Inverts the density-ratio relation to get altitude in km; -0.0065 is the lapse rate
             // in K per m, hence the division by 1000.
-            double pressALtm = (Math.Pow(nNormalizedAirDensity, Cubical) - 1.0) * MSL_STDATM_TEMP / -0.0065 / 1000.0;
-            return pressALtm * 1000.0;
+            double densityAltKm = (Math.Pow(nNormalizedAirDensity, invDensityExponent) - 1.0) * MSL_STDATM_TEMP / -0.0065 / 1000.0;
+            return densityAltKm * 1000.0;
         }
 
     }
