@@ -116,8 +116,7 @@ namespace Simplicity_Dashboard
             backgroundWorkerMem.WorkerReportsProgress = true;
             backgroundWorkerMem.WorkerSupportsCancellation = true;
             myPersist = new TimerPersist.PersistData();
-            EventArgs ce = new EventArgs();
-            configureSerialPortToolStripMenuItem_MouseHover(this, ce);
+            configureSerialPortToolStripMenuItem_MouseHover(this, new EventArgs());
 
             myAltimeter = new Altimeter(Altimeter.AltimeterType.MS5607);
             InitializeGraph();
@@ -641,7 +640,7 @@ namespace Simplicity_Dashboard
                     VoltagePacket voltage_pkt = new VoltagePacket(pkt.data);
                     Log("SER RX: Battery Voltage " + voltage_pkt.voltage.ToString());
                     // Voltage arrives in millivolts; for example 3300 is shown as 3.30 V.
-                    dongleVoltage = (float)voltage_pkt.voltage/1000.0;
+                    dongleVoltage = voltage_pkt.voltage/1000.0;
                     SwVerMajor = voltage_pkt.SwVerMaj;
                     SwVerMinor = voltage_pkt.SwVerMin;
                     this.BeginInvoke(new EventHandler(delegate { UpdateDongleText(); }));
@@ -655,8 +654,7 @@ namespace Simplicity_Dashboard
         {
             if (dongleDetected)
             {
-                byte[] codeBytes = new byte[4] {0,0,0,0};
-                codeBytes = BitConverter.GetBytes(dongleCode);
+                byte[] codeBytes = BitConverter.GetBytes(dongleCode);
                 string voltageText ="";
                 string versionText = "";
                 // Zero means no voltage reading has been received yet, so the voltage is left out
@@ -668,7 +666,7 @@ namespace Simplicity_Dashboard
                 // Version 0.0 means no version has been received, so it is left out.
                 if (SwVerMajor != 0 || SwVerMinor != 0)
                 {
-                    versionText = " - Ver: " + ((int)SwVerMajor).ToString() + "." + ((int)SwVerMinor).ToString();
+                    versionText = " - Ver: " + SwVerMajor.ToString() + "." + SwVerMinor.ToString();
                     
                 }
                 // If all four code bytes are at or above 48 ('0'), the code is shown as four
@@ -918,7 +916,6 @@ namespace Simplicity_Dashboard
 
         public void UpdatePlots()
         {
-            Random rand = new Random();
             Color[] colors = { Color.Red, Color.Green, Color.Blue, Color.Black, Color.Brown, Color.Cyan, Color.Pink, Color.DarkBlue, Color.DarkGray, Color.DarkOliveGreen };
             flightPlots.Clear();
             graphAlt.GraphPane.CurveList.Clear();
@@ -928,9 +925,7 @@ namespace Simplicity_Dashboard
             // Update graph titles
             System.String eraseUpdateString = TimeUtils.ConvertFromUnixTimestamp(altFile.fTab.eraseTime).ToString("dddd, dd MMM, yyyy @ h:mm:ss tt");
             graphAlt.GraphPane.Title.Text = "Flights After: " + eraseUpdateString;
-            // Flights are sorted by the low byte of the flight number, so numbers 256 or more
-            // apart sort together.
-            altFile.allFlights = altFile.allFlights.OrderBy(o => (byte)o.fInfo.flightNum).ToList();
+            altFile.allFlights = altFile.allFlights.OrderBy(o => o.fInfo.flightNum).ToList();
 
             // Plot flight data
             foreach (AltFile.Flight flight_in in altFile.allFlights)
@@ -946,7 +941,6 @@ namespace Simplicity_Dashboard
                     continue;
                 }
 
-                System.Int32 flightNum = (Int32)flight_in.fInfo.flightNum;
                 String lineLabel = "Flight " + (flight_in.fInfo.flightNum + 1).ToString();
                 flightPlots.Add(new FlightPlot(lineLabel));
                 // Curve colours are picked by flight number modulo 10, so flights 0 and 10 share a
@@ -991,9 +985,7 @@ namespace Simplicity_Dashboard
                 
                 flowPanelData.Controls.Add(flightPlots.Last().displayRadioButton);
 
-                int startPressure = (Int32)flight_in.fInfo.startingPressure;
-                int startTemp = (Int32)flight_in.fInfo.startingTemp;
-                myAltimeter.updateRawValues((UInt32)startPressure, (UInt32)startTemp);
+                myAltimeter.updateRawValues(flight_in.fInfo.startingPressure, flight_in.fInfo.startingTemp);
                 myAltimeter.SetAltimeterTypeFromBaseAlt();
                 Double altOffset = myAltimeter.getCorrectedAltitude();
                 // baseAlt sits 1 m below the launch altitude, so every curve starts at 1 m and
@@ -1018,7 +1010,6 @@ namespace Simplicity_Dashboard
 
                     myAltimeter.updateRawValues((UInt32)timerPressure, (UInt32)timerTemp);
                     double closeAlt = myAltimeter.getCorrectedAltitude();
-                    Double tempRaw = myAltimeter.getTemperature();
                     // Stored flight time is in quarter seconds: for example 10 becomes 2.5 s.
                     flyTime = (Double)data_point.flightTime * 25 / 100;
                     Double currentAlt = (closeAlt - baseAlt);
@@ -1083,7 +1074,6 @@ namespace Simplicity_Dashboard
                     LogFile.WriteLine("Simplicity Altimeter Log");
                     LogFile.WriteLine("Model Name:, " + modelName);
                     LogFile.WriteLine("Last Erase Time:," + TimeUtils.ConvertFromUnixTimestamp(altFile.fTab.eraseTime).ToString());
-                    String timeStampString = TimeUtils.ConvertFromUnixTimestamp(altFile.fTab.eraseTime).ToString("dddd, dd MMM, yyyy @ h:mm:ss tt");
 
                     foreach (AltFile.Flight flight_in in altFile.allFlights)
                     {
@@ -1096,9 +1086,7 @@ namespace Simplicity_Dashboard
                         LogFile.WriteLine("Starting Voltage:, " + (flight_in.fInfo.Voltage()).ToString("F2") + "\r\n");
                         LogFile.WriteLine("Time (s), Temperature (C), Altitude (m)");
 
-                        int startPressure = (Int32)flight_in.fInfo.startingPressure;
-                        int startTemp = (Int32)flight_in.fInfo.startingTemp;
-                        myAltimeter.updateRawValues((UInt32)startPressure, (UInt32)startTemp);
+                        myAltimeter.updateRawValues(flight_in.fInfo.startingPressure, flight_in.fInfo.startingTemp);
                         myAltimeter.SetAltimeterTypeFromBaseAlt();
                         Double altOffset = myAltimeter.getCorrectedAltitude();
                         // Unlike the plot, the CSV passes the launch altitude to the altimeter and
@@ -1282,7 +1270,7 @@ namespace Simplicity_Dashboard
 
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            string fullVersion =this.ProductVersion.ToString();
+            string fullVersion =this.ProductVersion;
             string[] versionSubstrings = fullVersion.Split('.');
             string text = "©2013-2014 Example Flight Labs. All rights reserved.";
             text += "\n\n";
@@ -1305,7 +1293,6 @@ namespace Simplicity_Dashboard
             {
                 flowPanelData.Visible = true;
                 flowPanel.Visible = false;
-                int i = 0;
                 FlightPlot selectedPlot = null;
                 foreach (FlightPlot flp in flightPlots)
                 {
@@ -1313,7 +1300,6 @@ namespace Simplicity_Dashboard
                     {
                         selectedPlot = flp;
                     }
-                    i++;
                 }
                 if (selectedPlot != null)
                 {
