@@ -64,8 +64,8 @@ namespace Simplicity_Dashboard
         private System.Windows.Forms.ToolStripMenuItem exportToBinToolStripMenuItem;
         private System.Windows.Forms.TabPage tabPageSettings;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem toolStripMenuItem2;
+        private System.Windows.Forms.ToolStripMenuItem openSettingsFileToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem saveSettingsFileToolStripMenuItem;
         private System.Windows.Forms.Button buttonSendSettings;
         private System.Windows.Forms.Button buttonReadSettings;
         private System.Windows.Forms.FlowLayoutPanel panelServos;
@@ -109,8 +109,8 @@ namespace Simplicity_Dashboard
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
             this.exportDataTocsvToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripMenuItem();
+            this.openSettingsFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.saveSettingsFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.importFlashImageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exportToBinToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -208,8 +208,8 @@ namespace Simplicity_Dashboard
             this.toolStripSeparator3,
             this.exportDataTocsvToolStripMenuItem,
             this.toolStripSeparator4,
-            this.toolStripMenuItem1,
-            this.toolStripMenuItem2,
+            this.openSettingsFileToolStripMenuItem,
+            this.saveSettingsFileToolStripMenuItem,
             this.toolStripSeparator1,
             this.importFlashImageToolStripMenuItem,
             this.exportToBinToolStripMenuItem,
@@ -250,19 +250,19 @@ namespace Simplicity_Dashboard
             this.toolStripSeparator4.Name = "toolStripSeparator4";
             this.toolStripSeparator4.Size = new System.Drawing.Size(203, 6);
             // 
-            // toolStripMenuItem1
+            // openSettingsFileToolStripMenuItem
             // 
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Size = new System.Drawing.Size(206, 24);
-            this.toolStripMenuItem1.Text = "Open Settings File";
-            this.toolStripMenuItem1.Click += new System.EventHandler(this.toolStripMenuItem1_Click);
+            this.openSettingsFileToolStripMenuItem.Name = "openSettingsFileToolStripMenuItem";
+            this.openSettingsFileToolStripMenuItem.Size = new System.Drawing.Size(206, 24);
+            this.openSettingsFileToolStripMenuItem.Text = "Open Settings File";
+            this.openSettingsFileToolStripMenuItem.Click += new System.EventHandler(this.openSettingsFileToolStripMenuItem_Click);
             // 
-            // toolStripMenuItem2
+            // saveSettingsFileToolStripMenuItem
             // 
-            this.toolStripMenuItem2.Name = "toolStripMenuItem2";
-            this.toolStripMenuItem2.Size = new System.Drawing.Size(206, 24);
-            this.toolStripMenuItem2.Text = "Save Settings File";
-            this.toolStripMenuItem2.Click += new System.EventHandler(this.toolStripMenuItem2_Click);
+            this.saveSettingsFileToolStripMenuItem.Name = "saveSettingsFileToolStripMenuItem";
+            this.saveSettingsFileToolStripMenuItem.Size = new System.Drawing.Size(206, 24);
+            this.saveSettingsFileToolStripMenuItem.Text = "Save Settings File";
+            this.saveSettingsFileToolStripMenuItem.Click += new System.EventHandler(this.saveSettingsFileToolStripMenuItem_Click);
             // 
             // toolStripSeparator1
             // 

@@ -975,7 +975,7 @@ namespace Simplicity_Dashboard
                 ContextMenu appContextMenu = new ContextMenu();
                 MenuItem appMenuItem = new MenuItem();
                 appMenuItem.Text = "Hide Flight";
-                appMenuItem.Click += this.delete_Click;
+                appMenuItem.Click += this.hideFlight_Click;
                 appMenuItem.Tag = flight_in;
                 appContextMenu.MenuItems.Add(appMenuItem);
                 flightPlots.Last().displayCheckBox.ContextMenu = appContextMenu;
@@ -1025,7 +1025,7 @@ namespace Simplicity_Dashboard
             graphAlt.Invalidate();
         }
 
-        private void delete_Click(object sender, EventArgs e)
+        private void hideFlight_Click(object sender, EventArgs e)
         {
             foreach (AltFile.Flight flight_in in altFile.allFlights)
             {
@@ -1795,7 +1795,7 @@ namespace Simplicity_Dashboard
         }
 
         #region Settings File
-        private void toolStripMenuItem1_Click(object sender, EventArgs e)
+        private void openSettingsFileToolStripMenuItem_Click(object sender, EventArgs e)
         {
             openFileDialog.Filter = "(*.dat)|*.dat";
             if (openFileDialog.ShowDialog() == DialogResult.OK)
@@ -1827,7 +1827,7 @@ namespace Simplicity_Dashboard
             public Int32 fileVersion;
         }
 
-        private void toolStripMenuItem2_Click(object sender, EventArgs e)
+        private void saveSettingsFileToolStripMenuItem_Click(object sender, EventArgs e)
         {
             UpdatePersistFromServoInfos();
             saveFileDialog.FileName = "Settings.dat";
