@@ -4,7 +4,7 @@ using Xunit;
 namespace SimplicityDashboard.Tests
 {
     /// <summary>
-    /// Graph and CSV altitudes (jobs 5, 8): a flight's starting readings and decoded sample
+    /// Graph and CSV altitudes: a flight's starting readings and decoded sample
     /// offsets through Altimeter, as UpdatePlots and ExportLogFileToCsv feed it.
     /// </summary>
     public class AltitudeTests

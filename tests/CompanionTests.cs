@@ -6,7 +6,7 @@ using Xunit;
 namespace SimplicityDashboard.Tests
 {
     /// <summary>
-    /// Detect the companion (job 3): the dongle's frames as SerialFramer and MainForm read them.
+    /// Detect the companion: the dongle's frames as SerialFramer and MainForm read them.
     /// </summary>
     public class CompanionTests
     {

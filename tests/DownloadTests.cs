@@ -6,7 +6,7 @@ using Xunit;
 namespace SimplicityDashboard.Tests
 {
     /// <summary>
-    /// Get Data (job 4): the timer's replies in RECEIVE frames, handled as HandleSerialPacket
+    /// Get Data: the timer's replies in RECEIVE frames, handled as HandleSerialPacket
     /// does, and the downloaded image split into flights by AltFile.
     /// </summary>
     public class DownloadTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace SimplicityDashboard.Tests
 {
     /// <summary>
-    /// Save and Open Log File (job 7) and Import Flash Image (job 9).
+    /// Save and Open Log File and Import Flash Image.
     /// </summary>
     public class LogFileTests
     {

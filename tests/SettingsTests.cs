@@ -8,7 +8,7 @@ using Xunit;
 namespace SimplicityDashboard.Tests
 {
     /// <summary>
-    /// Read Settings, Send to Timer and the settings file (jobs 12, 13, 15), through PersistData
+    /// Read Settings, Send to Timer and the settings file, through PersistData
     /// filled and read as MainForm does.
     /// </summary>
     public class SettingsTests

@@ -5,7 +5,7 @@ using Xunit;
 namespace SimplicityDashboard.Tests
 {
     /// <summary>
-    /// Erase Log Data (job 10) and the model name (job 11): the packets that the misc worker sends
+    /// Erase Log Data and the model name: the packets that the misc worker sends
     /// and the reply HandleSerialPacket reads.
     /// </summary>
     public class TimerCommandTests
